@@ -1,11 +1,7 @@
 using UnityEngine;
 using GoogleMobileAds.Api;
-using BestHTTP;
-using SimpleJSON;
 using System.Timers;
 using UnityGame.Utility;
-using ZenjectSignalsUniRx.Runtime;
-using UnityGame.UI;
 
 namespace UnityGame.Ad
 {

@@ -81,7 +81,9 @@ namespace UnityGame.Example
         Console.WriteLine($"{call}: no banner");
         return;
       }
-      Console.WriteLine($"{call}: banner {view.AdUnitId} at {view.Position?.ToString() ?? $"x {view.X}, y {view.Y} (points)"}");
+      var texture = GUI.Drawn.Single().position;
+      Console.WriteLine($"{call}: banner {view.AdUnitId} at {view.Position?.ToString() ?? $"x {view.X}, y {view.Y} (points)"}"
+        + $", its texture drawn at x {texture.x}, y {texture.y} ({texture.width} x {texture.height} px)");
     }
 
     private static void Music(AudioSource music)

@@ -148,12 +148,25 @@ namespace UnityGame.Ad
             // ShowBase.
             _AdmobData[0].BannerView?.LoadAd(_AdmobData[0].Request);
         }
+        private Texture2D _Texture;
+        private Rect _TextureRect;
+        /// <summary>
+        /// Centres the width on the screen. offset gives y from the height, and y is 0 without it.
+        /// </summary>
         protected void CreateTexture(int width, int height, Func<int, int> offset = null) {
+            int x = (Screen.width - width) / 2;
+            int y = offset != null ? offset(height) : 0;
+            CreateTexture(x, y, width, height);
         }
         private void CreateTexture(int x, int y, int width, int height) {
+            _Texture = new Texture2D(width, height);
+            _TextureRect = new Rect(x, y, width, height);
         }
         public void OnGUI()
         {
+            if(_IsShow) {
+                GUI.DrawTexture(_TextureRect, _Texture);
+            }
         }
     }
 }

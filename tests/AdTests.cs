@@ -10,8 +10,9 @@ using Xunit;
 
 namespace UnityGame.Ad.Tests
 {
-  // The ad classes keep static singletons and AdUtility keeps the first density it reads, so the
-  // tests run one at a time on one dpi, each on a new GameObject that it destroys at its end.
+  // The ad classes keep static singletons, and AdUtility and Resolution keep the first density and
+  // height they read, so the tests run one at a time on one dpi, with the game started on a
+  // 1125 x 2436 screen, each on a new GameObject that it destroys at its end.
   public class AdTests : IDisposable
   {
     private const string Rectangle = "YOUR_RECTANGLE_AD_UNIT_ID";
@@ -22,6 +23,7 @@ namespace UnityGame.Ad.Tests
     {
       Frames(2);
       SetScreen(1125, 2436);
+      _ = UnityGame.Utility.Resolution.DefaultHeight;
       BannerView.Made.Clear();
       BannerView.Failures.Clear();
     }
@@ -51,6 +53,12 @@ namespace UnityGame.Ad.Tests
       return BannerView.Made.SingleOrDefault(v => v.Visible);
     }
 
+    private static Rect[] Drawn()
+    {
+      Frames(1);
+      return GUI.Drawn.Select(d => d.position).ToArray();
+    }
+
     private static BannerView View(string adUnitId)
     {
       return BannerView.Made.Single(v => v.AdUnitId == adUnitId);
@@ -64,9 +72,11 @@ namespace UnityGame.Ad.Tests
       AdRectangle.Show();
       Assert.True(AdRectangle.IsShow);
       Assert.Equal(AdPosition.Bottom, Shown().Position);
+      Assert.Equal(new[] { new Rect(412, 2084, 300, 250) }, Drawn());
       AdRectangle.Hide();
       Assert.False(AdRectangle.IsShow);
       Assert.Null(Shown());
+      Assert.Empty(Drawn());
     }
 
     [Fact]
@@ -89,8 +99,21 @@ namespace UnityGame.Ad.Tests
       AdRectanglePopup.Show();
       Assert.Equal("YOUR_POPUP_RECTANGLE_AD_UNIT_ID", Shown().AdUnitId);
       Assert.Equal((37, 296), (Shown().X, Shown().Y));
+      Assert.Equal(new[] { new Rect(412, 1522, 300, 250) }, Drawn());
       AdRectanglePopup.Hide();
       Assert.Null(Shown());
+      Assert.Empty(Drawn());
+    }
+
+    [Fact]
+    public void TexturesStandLowerOnScreensNotTallerThan1To2()
+    {
+      SetScreen(1080, 1920);
+      _GameObject.AddComponent<AdRectangle>();
+      _GameObject.AddComponent<AdRectanglePopup>();
+      AdRectangle.Show();
+      AdRectanglePopup.Show();
+      Assert.Equal(new[] { new Rect(390, 1670, 300, 250), new Rect(390, 1130, 300, 250) }, Drawn());
     }
 
     [Fact]

@@ -35,7 +35,7 @@ namespace UnityGame.Example
       ads.AddComponent<AdVideoAdstire>();
       Tapjoy.Connect("YOUR_TAPJOY_SDK_KEY");
       Frames(3);
-      Music(music);
+      Music("at the start", music);
 
       AdRectangle.Show();
       Banner("AdRectangle.Show");
@@ -60,10 +60,10 @@ namespace UnityGame.Example
       AdVideo.ReqLoad();
       Frames(1);
       Console.WriteLine($"AdVideo.ReqLoad: loaded {AdVideo.IsLoaded}");
-      AdVideo.Show(() => Console.WriteLine("Reward callback: the player gets the reward"));
-      Music(music);
+      AdVideo.Show(() => Console.WriteLine("AdVideo.Show: watched to the end, the reward callback runs"));
+      Music("while the video plays", music);
       Frames(1);
-      Music(music);
+      Music("after the video", music);
     }
 
     private static void Frames(int count)
@@ -86,9 +86,9 @@ namespace UnityGame.Example
         + $", its texture drawn at x {texture.x}, y {texture.y} ({texture.width} x {texture.height} px)");
     }
 
-    private static void Music(AudioSource music)
+    private static void Music(string when, AudioSource music)
     {
-      Console.WriteLine($"Music: {(music.isPlaying ? "playing" : "paused")}");
+      Console.WriteLine($"Music {when}: {(music.isPlaying ? "playing" : "paused")}");
     }
   }
 }

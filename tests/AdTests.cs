@@ -4,6 +4,7 @@ using GoogleMobileAds.Api;
 using TapjoyUnity;
 using UnityEngine;
 using UnityEngine.Advertisements;
+using UnityGame.App;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -26,6 +27,8 @@ namespace UnityGame.Ad.Tests
       _ = UnityGame.Utility.Resolution.DefaultHeight;
       BannerView.Made.Clear();
       BannerView.Failures.Clear();
+      AdstirVideoReward.NoFill.Clear();
+      AdstirVideoReward.PlayerSkips = false;
     }
 
     public void Dispose()
@@ -51,6 +54,18 @@ namespace UnityGame.Ad.Tests
     private static BannerView Shown()
     {
       return BannerView.Made.SingleOrDefault(v => v.Visible);
+    }
+
+    private AudioSource AddVideoAndMusic()
+    {
+      var music = _GameObject.AddComponent<AudioSource>();
+      music.Play();
+      _GameObject.AddComponent<SoundManager>();
+      _GameObject.AddComponent<AdVideoAdstire>();
+      Frames(1);
+      AdVideo.ReqLoad();
+      Frames(1);
+      return music;
     }
 
     private static Rect[] Drawn()
@@ -205,6 +220,42 @@ namespace UnityGame.Ad.Tests
       Assert.Null(Shown());
       Frames(2);
       Assert.Equal(Rectangle, Shown().AdUnitId);
+    }
+
+    [Fact]
+    public void WatchedVideoPausesTheMusicAndRewardsOnce()
+    {
+      var music = AddVideoAndMusic();
+      Assert.True(AdVideo.IsLoaded);
+      int rewards = 0;
+      AdVideo.Show(() => rewards++);
+      Assert.False(music.isPlaying);
+      Frames(1);
+      Assert.Equal(1, rewards);
+      Assert.True(music.isPlaying);
+      Frames(1);
+      Assert.Equal(1, rewards);
+      Assert.True(AdVideo.IsLoaded);
+    }
+
+    [Fact]
+    public void UnfilledUnloadedOrSkippedVideoGivesNoReward()
+    {
+      AdstirVideoReward.NoFill.Add(1);
+      var music = AddVideoAndMusic();
+      Assert.False(AdVideo.IsLoaded);
+      int rewards = 0;
+      AdVideo.Show(() => rewards++);
+      Assert.True(music.isPlaying);
+      AdstirVideoReward.NoFill.Clear();
+      AdVideo.ReqLoad();
+      Frames(1);
+      AdstirVideoReward.PlayerSkips = true;
+      AdVideo.Show(() => rewards++);
+      Assert.False(music.isPlaying);
+      Frames(2);
+      Assert.Equal(0, rewards);
+      Assert.True(music.isPlaying);
     }
   }
 }

@@ -8,11 +8,11 @@ namespace UnityEngine.Advertisements
   {
     public static readonly HashSet<string> NoFill = new HashSet<string>();
     public static readonly List<string> Shown = new List<string>();
-    public static string GameId { get; private set; }
+    private static string _GameId;
 
-    public static void Initialize(string gameId) { GameId = gameId; }
+    public static void Initialize(string gameId) { _GameId = gameId; }
 
-    public static bool IsReady(string placementId) { return GameId != null && !NoFill.Contains(placementId); }
+    public static bool IsReady(string placementId) { return _GameId != null && !NoFill.Contains(placementId); }
 
     public static void Show(string placementId) { Shown.Add(placementId); }
   }

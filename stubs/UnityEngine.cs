@@ -39,9 +39,8 @@ namespace UnityEngine
   public class GameObject : Object
   {
     internal readonly List<Component> components = new List<Component>();
-    public string name;
 
-    public GameObject(string name) { this.name = name; }
+    public GameObject(string name) { }
 
     /// <summary>Adds the component and calls its Awake at once, as the engine does.</summary>
     public T AddComponent<T>() where T : Component
@@ -177,16 +176,10 @@ namespace UnityEngine
     }
   }
 
+  // A blank placeholder: the stand-in keeps no pixels.
   public class Texture2D : Object
   {
-    public int width { get; }
-    public int height { get; }
-
-    public Texture2D(int width, int height)
-    {
-      this.width = width;
-      this.height = height;
-    }
+    public Texture2D(int width, int height) { }
   }
 
   public static class GUI

@@ -253,7 +253,8 @@ namespace UnityGame.Ad.Tests
       AdstirVideoReward.PlayerSkips = true;
       AdVideo.Show(() => rewards++);
       Assert.False(music.isPlaying);
-      Frames(2);
+      Frames(1);
+      Assert.False(AdVideo.IsLoaded);
       Assert.Equal(0, rewards);
       Assert.True(music.isPlaying);
     }

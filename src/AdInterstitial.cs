@@ -61,14 +61,15 @@ namespace UnityGame.Ad
             {
                 return;
             }
-            // When the ad isn't ready, nothing is shown. A new load starts instead, so the caller
-            // must try again later.
+            // When the ad isn't ready, nothing is shown. The unready ad is destroyed and a new load
+            // starts instead, so the caller must try again later.
             if (_Instance._Interstitial != null && _Instance._Interstitial.IsLoaded())
             {
                 _Instance._Interstitial.Show();
             }
             else
             {
+                _Instance._Interstitial?.Destroy();
                 _Instance.LoadRequest();
             }
         }

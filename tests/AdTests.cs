@@ -139,6 +139,7 @@ namespace UnityGame.Ad.Tests
       Frames(1);
       AdInterstitial.Show();
       Assert.Equal(2, InterstitialAd.Made.Count);
+      Assert.True(InterstitialAd.Made[0].Destroyed);
       Frames(1);
       AdInterstitial.Show();
       Assert.Equal(new[] { false, true }, InterstitialAd.Made.Select(a => a.Shown));

@@ -1,7 +1,5 @@
 using UnityEngine;
 using GoogleMobileAds.Api;
-using System.Timers;
-using UnityGame.Utility;
 
 namespace UnityGame.Ad
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.Events;
 using UnityGame.App;
-using UniRx;
-using TapjoyUnity;
 
 namespace UnityGame.Ad
 {

@@ -1,6 +1,3 @@
-using UnityEngine;
-using UnityGame.App;
-
 namespace UnityGame.Ad
 {
   /// <summary>

@@ -39,7 +39,7 @@ namespace UnityGame.Ad
             BannerView?.Hide();
           }
         }
-        private AdmobData[] _AdmobData = new AdmobData[2] as AdmobData[];
+        private AdmobData[] _AdmobData = new AdmobData[2];
         public bool IsShow { get { return _IsShow; } }
         private bool _IsSetup;
         protected bool _IsShow;

@@ -34,12 +34,12 @@ namespace UnityGame.Ad
     /// </summary>
     public static float ScalingAspect() {
       float aspect = 0.5625f;
-      float currentAspect = (float)Screen.width / (float)Screen.height;
+      float currentAspect = (float)Screen.width / Screen.height;
       return currentAspect / aspect;
     }
     public static float ScalingAspect2() {
       float aspect = 0.5625f;
-      float currentAspect = (float)Screen.width / (float)Screen.height;
+      float currentAspect = (float)Screen.width / Screen.height;
       return aspect / currentAspect;
     }
     private static float? _Density;

@@ -54,7 +54,7 @@ namespace UnityGame.Ad
     public static void ReqLoad()
     {
       if (_Instance != null && !_Instance._IsLoaded) {
-        _Instance?.Load();
+        _Instance.Load();
       }
     }
 

@@ -46,8 +46,8 @@ namespace UnityGame.Ad
         private void LoadRequest()
         {
             _Interstitial = new InterstitialAd("YOUR_INTERSTITIAL_AD_UNIT_ID");
-            AdRequest Request = new AdRequest.Builder().Build();
-            _Interstitial.LoadAd(Request);
+            AdRequest request = new AdRequest.Builder().Build();
+            _Interstitial.LoadAd(request);
             _Interstitial.OnAdClosed += (object sender, EventArgs args) =>
             {
                 _Interstitial.Destroy();

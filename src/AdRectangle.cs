@@ -43,7 +43,7 @@ namespace UnityGame.Ad
       CreateTexture(AdSize.MediumRectangle.Width, AdSize.MediumRectangle.Height, h => {
         var offsetY = 0;
         if(AdUtility.IsVerticallyLong()) {
-          offsetY = 102;
+          offsetY = (int)AdUtility.SafeAreaMarginFooter;
         }
         return Screen.height - h - offsetY;
       });

@@ -30,11 +30,11 @@ namespace UnityGame.Ad
       float density = AdUtility.GetDensity ();
       int h = 0;
       if(AdUtility.IsVerticallyLong()) {
-        var offset2 = 0;
-        if(Screen.height - Screen.safeArea.height >= 132) {
-          offset2 = 132;
+        var headerMargin = 0;
+        if(Screen.height - Screen.safeArea.height >= AdUtility.SafeAreaMarginHeader) {
+          headerMargin = (int)AdUtility.SafeAreaMarginHeader;
         }
-        h = AdUtility.ScalingWidth (Offset) + 102 + offset2;
+        h = AdUtility.ScalingWidth (Offset) + (int)AdUtility.SafeAreaMarginFooter + headerMargin;
       } else {
         h = AdUtility.ScalingHeight (Offset);
       }
@@ -58,7 +58,7 @@ namespace UnityGame.Ad
       CreateTexture(AdSize.MediumRectangle.Width, AdSize.MediumRectangle.Height, h => {
         var offsetY = 0;
         if(AdUtility.IsVerticallyLong()) {
-          offsetY = AdUtility.ScalingWidth (Offset) + 102;
+          offsetY = AdUtility.ScalingWidth (Offset) + (int)AdUtility.SafeAreaMarginFooter;
         } else {
           offsetY = AdUtility.ScalingHeight (Offset);
         }
